@@ -73,7 +73,7 @@ public class cofreManager : MonoBehaviour
             else if (cofre.Count == limites[0])
             {
                 lapida.GetComponent<MeshRenderer>().material.mainTexture = textures[currentTexture];
-                GameObject particula = Instantiate(particulas[1], new Vector3(party.transform.position.x,party.transform.position.y,party.transform.position.z),Quaternion.identity);
+                GameObject particula = Instantiate(particulas[0], new Vector3(party.transform.position.x,party.transform.position.y,party.transform.position.z),Quaternion.identity);
                 particula.transform.SetParent(party.transform);
                 party.transform.Rotate(new Vector3(-90, 0,0));
                 particula.transform.localScale *= 2;

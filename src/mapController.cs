@@ -22,6 +22,7 @@ public class mapController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        CrearMatriz();
         for (int i = 0; i < size; i++)
         {
             
