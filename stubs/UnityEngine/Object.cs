@@ -16,7 +16,7 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject copy = original.Copy(Engine.scene);
+            GameObject copy = Instantiate(original);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             return copy;
