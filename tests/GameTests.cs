@@ -34,6 +34,9 @@ public class GameTests
         Assert.Equal(expected.z, actual.z, 0.01f);
     }
 
+    // The player's own controller, player1Controller or player2Controller.
+    static dynamic Controller(GameObject player) => player.components.OfType<MonoBehaviour>().Single();
+
     static mapController Map() => GameObject.FindWithTag("Game").GetComponent<mapController>();
 
     static List<GameObject> Items() =>
@@ -156,7 +159,7 @@ public class GameTests
         Play("1", "1 " + right);
         Assert.Equal(start.x, player.transform.position.x);
         Play("40");
-        ((dynamic)player.components.OfType<MonoBehaviour>().Single()).freeze = true;
+        Controller(player).freeze = true;
         start = player.transform.position;
         Play("5 " + left);
         Assert.Equal(start, player.transform.position);
@@ -169,7 +172,7 @@ public class GameTests
     {
         LoadGame();
         GameObject player = GameObject.Find(name);
-        dynamic controller = player.components.OfType<MonoBehaviour>().Single();
+        dynamic controller = Controller(player);
         List<GameObject> slots = Field<List<GameObject>>(controller, "slots");
         itemController inChest = ItemAt(player).GetComponent<itemController>();
         inChest.isCofre = true;
@@ -199,7 +202,7 @@ public class GameTests
     {
         LoadGame();
         GameObject player = GameObject.Find(name);
-        dynamic controller = player.components.OfType<MonoBehaviour>().Single();
+        dynamic controller = Controller(player);
         Play("1 " + action, "1");
         Assert.Empty(Items());
         Take(player, action);
@@ -233,7 +236,7 @@ public class GameTests
 
         foreach (int stage in new[] { 1, 2, 3 })
         {
-            Assert.False(((dynamic)player.components.OfType<MonoBehaviour>().Single()).freeze);
+            Assert.False(Controller(player).freeze);
             Take(player, "Space");
             Play("1", "1 Space");
             for (int frames = 0; frames < 40 && Field<List<GameObject>>(chest, "cofre").Count < stage; frames++)

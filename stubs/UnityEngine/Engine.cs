@@ -43,8 +43,8 @@ namespace UnityEngine
             Input.Hold(keys);
             now += Time.deltaTime;
             Transform loaded = scene;
-            List<GameObject> live = Objects(loaded).ToList();
-            List<MonoBehaviour> scripts = live.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            List<Component> components = Objects(loaded).SelectMany(g => g.components).ToList();
+            List<MonoBehaviour> scripts = components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (MonoBehaviour b in Objects(loaded, true).SelectMany(g => g.components).OfType<MonoBehaviour>().Except(scripts))
                 b.awake = false;
             foreach (MonoBehaviour b in scripts.Where(b => !b.awake))
@@ -57,7 +57,7 @@ namespace UnityEngine
                 b.started = true;
                 b.Send("Start");
             }
-            foreach (Component c in live.SelectMany(g => g.components).ToList())
+            foreach (Component c in components)
                 c.Tick();
 
             List<Collider> colliders = Colliders().ToList();
