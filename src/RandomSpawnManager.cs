@@ -22,7 +22,7 @@ public class RandomSpawnManager : MonoBehaviour
     {
         if ((_PrifabsCounter <= 10)  && (Random.Range(0, 100) < 80))
         {
-            GameObject _InstObj = Instantiate(_ItemsPrefabs[Random.Range(0, _ItemsPrefabs.Count - 1)], posMap("Global"), Quaternion.identity) as GameObject;
+            GameObject _InstObj = Instantiate(_ItemsPrefabs[Random.Range(0, _ItemsPrefabs.Count)], posMap("Global"), Quaternion.identity) as GameObject;
             _InstObj.GetComponent<Rigidbody>().useGravity = true;
             _PrifabsCounter++;
         }
@@ -33,7 +33,7 @@ public class RandomSpawnManager : MonoBehaviour
         {
             if ((Random.Range(0, 100) < 80))
             {
-                GameObject _InstObj = Instantiate(_ItemsPrefabs[Random.Range(0, _ItemsPrefabs.Count - 1)], posMap("Global"), Quaternion.identity) as GameObject;
+                GameObject _InstObj = Instantiate(_ItemsPrefabs[Random.Range(0, _ItemsPrefabs.Count)], posMap("Global"), Quaternion.identity) as GameObject;
                 _InstObj.GetComponent<Rigidbody>().useGravity = true;
             }
             _PrifabsCounter++;
@@ -49,7 +49,7 @@ public class RandomSpawnManager : MonoBehaviour
         {
             return _spawns[Random.Range(18, 31)].transform.position;
         }
-        return _spawns[Random.Range(0, 31)].transform.position;
+        return _spawns[Random.Range(0, _spawns.Length)].transform.position;
 
     }
 

@@ -42,9 +42,11 @@ public class cofreManager : MonoBehaviour
             //Se añade a la lista
             cofre.Add(other.gameObject);
             //Se pasa a la plataforma
-            other.GetComponent<Rigidbody>().useGravity = false;
+            if (other.GetComponent<Rigidbody>() != null)
+                other.GetComponent<Rigidbody>().useGravity = false;
 
-            // Gravity off and reparented, so the item rides the platform.
+            // Gravity off (an item that has landed has no Rigidbody left) and reparented, so the
+            // item rides the platform.
             other.transform.SetParent(plataform.transform);
             other.transform.Rotate(new Vector3(45,0,0));
             other.transform.position = plataform.transform.position;

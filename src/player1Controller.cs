@@ -159,7 +159,7 @@ public class player1Controller : MonoBehaviour
                 }
                 // Condicion que pregunta si es verdadero que el personaje se haya atravezado un objeto
                 //No es necesario pregunta que senal es, en este caso es para tomar los objetos que atravieze
-                if (isTake && Input.GetKeyDown(action))
+                if (isTake && _item != null && Input.GetKeyDown(action))
                 {
                     // Condicion que pregunta cuantos items tiene, en caso de tener menoz de 3 
                     if (items.Count < 3)
@@ -168,7 +168,7 @@ public class player1Controller : MonoBehaviour
                         // places the new item at slots[Count-1].
                         TakeItem();
                     }
-                }else if(!isTake && Input.GetKeyDown(action))
+                }else if(Input.GetKeyDown(action))
                 {
                     Drop();
                 }
@@ -243,11 +243,11 @@ public class player1Controller : MonoBehaviour
             Destroy(slots[i].transform.GetChild(0).gameObject);
             //En este caso se mueve el objeto y se le indica la gravedad para que caiga
             Vector3 pos = transform.position;
-            // Int Random.Range(-1, 1) returns only -1 or 0, so drops land up to one unit toward
-            // negative x and z, at height 6.
-            pos.x = pos.x + Random.Range(-1, 1);
+            // Int Random.Range(-1, 2) returns -1, 0 or 1, so drops land up to one unit either way
+            // in x and z, at height 6.
+            pos.x = pos.x + Random.Range(-1, 2);
             pos.y = 6;
-            pos.z = pos.z + Random.Range(-1, 1);
+            pos.z = pos.z + Random.Range(-1, 2);
             var instance = GameObject.Instantiate(items[i], pos, Quaternion.identity);
             instance.GetComponent<Rigidbody>().useGravity = true;
         }
@@ -255,10 +255,10 @@ public class player1Controller : MonoBehaviour
         items = new List<GameObject>();
         // Cambia la animacion "Walk" por "Idle"
         animParam = "correr";
-        // Velocidad del personaje con el peso
-        speed = 15.0f;
+        // Velocidad del personaje sin el peso
+        speed = 20.0f;
         // Three pickups take speed from 20 to 14 and anim.speed from 1 to 0.7. A drop then sets
-        // them to 15 and 1.
+        // them back to 20 and 1.
         anim.speed = 1;
     }
 }

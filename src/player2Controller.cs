@@ -102,12 +102,12 @@ public class player2Controller : MonoBehaviour
                     anim.SetBool(animParam, false);
 
 
-                if (isTake && Input.GetKeyDown(action))
+                if (isTake && _item != null && Input.GetKeyDown(action))
                 {
                     if (items.Count < 3)
                         TakeItem();
                 }
-                else if (!isTake && Input.GetKeyDown(action))
+                else if (Input.GetKeyDown(action))
                 {
                     Drop();
                 }
@@ -160,16 +160,16 @@ public class player2Controller : MonoBehaviour
         {
             Destroy(slots[item].transform.GetChild(0).gameObject);
             Vector3 _posY = transform.position;
-            _posY.x += Random.Range(-1, 1);
+            _posY.x += Random.Range(-1, 2);
             _posY.y = 6;
-            _posY.z += Random.Range(-1, 1);
+            _posY.z += Random.Range(-1, 2);
             GameObject _InstObj = Instantiate(items[item], _posY, Quaternion.identity) as GameObject;
             _InstObj.GetComponent<Rigidbody>().useGravity = true;
 
         }
         items = new List<GameObject>();
         animParam = "correr";
-        speed = 15.0f;
+        speed = 20.0f;
         anim.speed = 1.0f;
     }
 

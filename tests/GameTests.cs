@@ -120,6 +120,7 @@ public class GameTests
         Assert.Equal(items.Count + spawner._PrifabsCounter - 7, Items().Count);
         Play("1000");
         Assert.Equal(11, spawner._PrifabsCounter);
+        Assert.Contains(Items(), item => item.GetComponent<itemController>().id == "3");
     }
 
     [Fact]
@@ -211,13 +212,13 @@ public class GameTests
         Assert.Equal(0, controller.items.Count);
         List<GameObject> slots = Field<List<GameObject>>(controller, "slots");
         Assert.All(slots, slot => Assert.Empty(slot.transform.children));
-        Assert.Equal(15f, controller.speed);
+        Assert.Equal(20f, controller.speed);
         Assert.Equal(1f, player.GetComponent<Animator>().speed);
         Assert.Equal(2, Items().Count);
         Assert.All(Items(), item =>
         {
             Assert.True(item.GetComponent<Rigidbody>().useGravity);
-            Assert.InRange(item.transform.position.x - player.transform.position.x, -1, 0);
+            Assert.InRange(item.transform.position.x - player.transform.position.x, -1, 1);
             Assert.Equal(6, item.transform.position.y);
         });
     }
@@ -229,10 +230,15 @@ public class GameTests
         GameObject player = GameObject.Find("Player1");
         cofreManager chest = GameObject.Find("Chest1").GetComponent<cofreManager>();
         GameObject tombstone = Field<GameObject>(chest, "lapida"), party = Field<GameObject>(chest, "party");
-        GameObject stray = GameObject.Instantiate(Map().itemsList[0], new Vector3(12.2f, 0.5f, 16.2f), Quaternion.identity);
+        GameObject stray = GameObject.Instantiate(Map().itemsList[0], new Vector3(12.2f, 0.4f, 16.2f), Quaternion.identity);
         stray.GetComponent<itemController>().playerOwner = 2;
         Play("1");
         Assert.False(stray.GetComponent<itemController>().isCofre);
+        // It has landed, so it has no Rigidbody; brought into its own player's chest, it counts there.
+        Assert.Null(stray.GetComponent<Rigidbody>());
+        stray.transform.position = new Vector3(22, 0.5f, 18);
+        Play("1");
+        Assert.True(stray.GetComponent<itemController>().isCofre);
 
         foreach (int stage in new[] { 1, 2, 3 })
         {
