@@ -22,7 +22,7 @@ public class RandomSpawnManager : MonoBehaviour
     {
         if ((_PrifabsCounter <= 10)  && (Random.Range(0, 100) < 80))
         {
-            GameObject _InstObj = Instantiate(_ItemsPrefabs[Random.Range(0, _ItemsPrefabs.Count)], posMap("Global"), Quaternion.identity) as GameObject;
+            GameObject _InstObj = Instantiate(_ItemsPrefabs[Random.Range(0, _ItemsPrefabs.Count)], posMap("Global"), Quaternion.identity);
             _InstObj.GetComponent<Rigidbody>().useGravity = true;
             _PrifabsCounter++;
         }
@@ -33,7 +33,7 @@ public class RandomSpawnManager : MonoBehaviour
         {
             if ((Random.Range(0, 100) < 80))
             {
-                GameObject _InstObj = Instantiate(_ItemsPrefabs[Random.Range(0, _ItemsPrefabs.Count)], posMap("Global"), Quaternion.identity) as GameObject;
+                GameObject _InstObj = Instantiate(_ItemsPrefabs[Random.Range(0, _ItemsPrefabs.Count)], posMap("Global"), Quaternion.identity);
                 _InstObj.GetComponent<Rigidbody>().useGravity = true;
             }
             _PrifabsCounter++;

@@ -163,7 +163,7 @@ public class player2Controller : MonoBehaviour
             _posY.x += Random.Range(-1, 2);
             _posY.y = 6;
             _posY.z += Random.Range(-1, 2);
-            GameObject _InstObj = Instantiate(items[item], _posY, Quaternion.identity) as GameObject;
+            GameObject _InstObj = Instantiate(items[item], _posY, Quaternion.identity);
             _InstObj.GetComponent<Rigidbody>().useGravity = true;
 
         }
