@@ -55,9 +55,9 @@ public class mapController : MonoBehaviour
                 {
                     // Corners are tested first, since a corner also meets the edge tests. All four
                     // use obstaculos[0], turned in 90-degree steps.
-                    GameObject esqInsZael = Instantiate(obstaculos[0], new Vector3(x, 0, z), Quaternion.identity);
-                    esqInsZael.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
-                    ObjFilaI.Add(esqInsZael);
+                    GameObject esqInfIzq = Instantiate(obstaculos[0], new Vector3(x, 0, z), Quaternion.identity);
+                    esqInfIzq.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
+                    ObjFilaI.Add(esqInfIzq);
                 }
                 else if (i == 0 && j == size-1)
                 {

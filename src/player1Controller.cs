@@ -204,13 +204,13 @@ public class player1Controller : MonoBehaviour
         isTake = false;
         // Looks up the entry in the map's itemsList by id. The carried copy is a fresh instance of
         // that entry, not the touched object.
-        foreach (GameObject i in globalItemList)
+        foreach (GameObject item in globalItemList)
         {
-            if (_item != null && i.GetComponent<itemController>().id == _item.GetComponent<itemController>().id)
+            if (_item != null && item.GetComponent<itemController>().id == _item.GetComponent<itemController>().id)
             {
                 //Variable que crea instancias basadas en el item
-                items.Add(i);
-                GameObject instance = Instantiate(i);
+                items.Add(item);
+                GameObject instance = Instantiate(item);
                 // Disabling its SphereCollider keeps the carried copy from firing trigger
                 // callbacks through that collider.
                 instance.GetComponent<SphereCollider>().enabled = false;

@@ -156,14 +156,14 @@ public class player2Controller : MonoBehaviour
     }
     void Drop()
     {
-        for (int item = 0; item < items.Count; item++)
+        for (int i = 0; i < items.Count; i++)
         {
-            Destroy(slots[item].transform.GetChild(0).gameObject);
-            Vector3 _posY = transform.position;
-            _posY.x += Random.Range(-1, 2);
-            _posY.y = 6;
-            _posY.z += Random.Range(-1, 2);
-            GameObject _InstObj = Instantiate(items[item], _posY, Quaternion.identity);
+            Destroy(slots[i].transform.GetChild(0).gameObject);
+            Vector3 pos = transform.position;
+            pos.x += Random.Range(-1, 2);
+            pos.y = 6;
+            pos.z += Random.Range(-1, 2);
+            GameObject _InstObj = Instantiate(items[i], pos, Quaternion.identity);
             _InstObj.GetComponent<Rigidbody>().useGravity = true;
 
         }
