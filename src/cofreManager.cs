@@ -57,7 +57,7 @@ public class cofreManager : MonoBehaviour
                 lapida.GetComponent<MeshRenderer>().material.mainTexture = textures[currentTexture];
                 // The final stage uses particulas[2], brings the creature 3 s later and freezes
                 // both players; Restart follows 10 s after.
-                GameObject particula = Instantiate(particulas[2], new Vector3(party.transform.position.x, party.transform.position.y, party.transform.position.z), Quaternion.identity);
+                GameObject particula = Instantiate(particulas[2], party.transform.position, Quaternion.identity);
                 Invoke("invokeDevi", 3);
                 finish(particula);
                 currentTexture++;
@@ -65,7 +65,7 @@ public class cofreManager : MonoBehaviour
             else if(cofre.Count == limites[1])
             {
                 lapida.GetComponent<MeshRenderer>().material.mainTexture = textures[currentTexture];
-                GameObject particula = Instantiate(particulas[1], new Vector3(party.transform.position.x, party.transform.position.y, party.transform.position.z), Quaternion.identity);
+                GameObject particula = Instantiate(particulas[1], party.transform.position, Quaternion.identity);
                 particula.transform.SetParent(party.transform);
                 // Rotated after parenting, so the new particles tilt with party.
                 party.transform.Rotate(new Vector3(-90, 0, 0));
@@ -75,7 +75,7 @@ public class cofreManager : MonoBehaviour
             else if (cofre.Count == limites[0])
             {
                 lapida.GetComponent<MeshRenderer>().material.mainTexture = textures[currentTexture];
-                GameObject particula = Instantiate(particulas[0], new Vector3(party.transform.position.x,party.transform.position.y,party.transform.position.z),Quaternion.identity);
+                GameObject particula = Instantiate(particulas[0], party.transform.position,Quaternion.identity);
                 particula.transform.SetParent(party.transform);
                 party.transform.Rotate(new Vector3(-90, 0,0));
                 particula.transform.localScale *= 2;
@@ -89,7 +89,7 @@ public class cofreManager : MonoBehaviour
     /// </summary>
     void invokeDevi()
     {
-        GameObject devi = Instantiate(_DEVI, new Vector3(party.transform.position.x,party.transform.position.y,party.transform.position.z),Quaternion.identity);
+        GameObject devi = Instantiate(_DEVI, party.transform.position,Quaternion.identity);
         devi.transform.SetParent(party.transform);
     }
     void finish(GameObject particula)

@@ -73,11 +73,11 @@ public class player1Controller : MonoBehaviour
           isTake guarda el estado true que indica que se atraveso un 
           item y finalmente la variable _item guarda el gameObject el cual
           se usara en la creacion de los clones*/
-        if (item!=null && other.GetComponent<itemController>().isCofre != true)
+        if (item!=null && item.isCofre != true)
         {
             // Claims the item for this player on touch, even before it is taken.
             item.playerOwner = playerOwner;
-            _item = other.GetComponent<itemController>().gameObject;
+            _item = other.gameObject;
             isTake = true;
         }
     }
@@ -224,7 +224,7 @@ public class player1Controller : MonoBehaviour
             }
         }
         //Destruye el item recibido
-        Destroy(_item.gameObject);
+        Destroy(_item);
         //Le indica el animator que el personaje tomo un item y cambie la animacion a "Walk
         animParam = "peso";
         //Disminuye la velocidad del personaje en caso d etomar un item

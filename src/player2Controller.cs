@@ -149,7 +149,7 @@ public class player2Controller : MonoBehaviour
                 break;
             }
         }
-        Destroy(_item.gameObject);
+        Destroy(_item);
         animParam = "peso";
         speed -= 2.0f;
         anim.speed -= 0.1f;
