@@ -41,8 +41,6 @@ namespace UnityEngine
             transform.SetParent(Engine.scene);
         }
 
-        public GameObject gameObject => this;
-
         public void SetActive(bool value) => activeSelf = value;
 
         public T AddComponent<T>() where T : Component, new()
